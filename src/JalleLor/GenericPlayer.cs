@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+
+namespace JalleLor
+{
+	public class GenericPlayer : MonoBehaviour
+	{
+		/// <summary>
+		/// Vertical speeds below this magnitude in either direction count as stationary.
+		/// </summary>
+		private const float StationaryVelocityThreshold = 0.5f;
+
+		protected Transform trans;
+
+		protected Rigidbody2D body;
+
+		public bool IsDescending
+		{
+			get { return body.velocity.y < 0; }
+		}
+
+		public bool IsVerticallyStationary
+		{
+			get { return System.Math.Abs(body.velocity.y) < StationaryVelocityThreshold; }
+		}
+
+		// Keeps the horizontal speed perpendicular to gravity constant 
+		protected void EnforceConstantHorizontalSpeed(float speed)
+		{
+			body.velocity = new Vector2(speed, body.velocity.y);
+		}
+
+		protected void Start()
+		{
+			trans = GetComponent<Transform>();
+
+			body = GetComponent<Rigidbody2D>();
+
+			// The main camera must carry a FollowGameObject component; it is pointed at whichever
+			// player starts last.
+			Camera.main.GetComponent<FollowGameObject>().Target = gameObject;
+		}
+
+		public void Die()
+		{
+			GameObject explosionPrefab = Resources.Load<GameObject>("Explosion");
+			// Sets the position on the loaded prefab asset itself before instantiating, so the
+			// copy spawns at the player.
+			explosionPrefab.transform.position = new Vector3(transform.position.x, transform.position.y);
+			GameObject.Instantiate(explosionPrefab);
+			MusicSystem.PlaySoundEffect(SoundEffects.SoundEffectDictionary["Explosion"]);
+
+			// Only the sprite is hidden; the object keeps running so the delayed scene load
+			// coroutine survives.
+			gameObject.GetComponent<SpriteRenderer>().enabled = false;
+
+            StartCoroutine(GameSceneManager.LoadSceneDelayed("TransmissionBlocked", 1f));
+		}
+	}
+}
