@@ -60,11 +60,12 @@ namespace JalleLor
             {
                 Destroy(bg);
             }
-            // Every Enemy in the scene is removed, not only those this phase spawned.
+            // Every Enemy in the scene is removed with its GameObject, not only those this phase
+            // spawned.
             Enemy[] objs = FindObjectsOfType<Enemy>();
             foreach (Enemy obj in objs)
             {
-                Destroy(obj);
+                Destroy(obj.gameObject);
             }
         }
     }
@@ -144,8 +145,8 @@ namespace JalleLor
             CleanupCurrentPhase();
             
             var explosion = Resources.Load<GameObject>("Explosion");
-            // Set on the loaded prefab before Instantiate so the copy starts at the player's y.
-            explosion.transform.position= new Vector3(explosion.transform.position.x, CurrentPlayer.transform.position.y);
+            // Set on the loaded prefab before Instantiate so the copy starts at the player.
+            explosion.transform.position= new Vector3(CurrentPlayer.transform.position.x, CurrentPlayer.transform.position.y);
             Instantiate(explosion);
             MusicSystem.PlaySoundEffect(SoundEffects.SoundEffectDictionary["Explosion"]);
 
