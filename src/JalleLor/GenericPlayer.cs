@@ -14,6 +14,8 @@ namespace JalleLor
 
 		protected Rigidbody2D body;
 
+		private bool isDead;
+
 		public bool IsDescending
 		{
 			get { return body.velocity.y < 0; }
@@ -43,11 +45,17 @@ namespace JalleLor
 
 		public void Die()
 		{
+			// A second touch before the scene load does nothing.
+			if (isDead)
+			{
+				return;
+			}
+			isDead = true;
+
 			GameObject explosionPrefab = Resources.Load<GameObject>("Explosion");
-			// Sets the position on the loaded prefab asset itself before instantiating, so the
-			// copy spawns at the player.
-			explosionPrefab.transform.position = new Vector3(transform.position.x, transform.position.y);
-			GameObject.Instantiate(explosionPrefab);
+			// The copy is moved to the player; the loaded prefab asset keeps its own position.
+			GameObject explosion = GameObject.Instantiate(explosionPrefab);
+			explosion.transform.position = new Vector3(transform.position.x, transform.position.y);
 			MusicSystem.PlaySoundEffect(SoundEffects.SoundEffectDictionary["Explosion"]);
 
 			// Only the sprite is hidden; the object keeps running so the delayed scene load

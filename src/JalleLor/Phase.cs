@@ -145,9 +145,9 @@ namespace JalleLor
             CleanupCurrentPhase();
             
             var explosion = Resources.Load<GameObject>("Explosion");
-            // Set on the loaded prefab before Instantiate so the copy starts at the player.
+            // Set on the copy, so the loaded prefab keeps its own position.
+            explosion = Instantiate(explosion);
             explosion.transform.position= new Vector3(CurrentPlayer.transform.position.x, CurrentPlayer.transform.position.y);
-            Instantiate(explosion);
             MusicSystem.PlaySoundEffect(SoundEffects.SoundEffectDictionary["Explosion"]);
 
             // NextPhase must already be spawned, which is why Update calls SpawnPhase before
