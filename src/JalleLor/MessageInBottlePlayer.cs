@@ -6,7 +6,7 @@ namespace JalleLor
 	public class MessageInBottlePlayer : GenericPlayer
 	{
 		// How strongly are these bottles pulled in the water?
-		private const float BouyancyThrustScale = 10f;
+		private const float BuoyancyThrustScale = 10f;
 
 		// How quickly do bottles descend in the water?
 		private const float DescendThrust = 20f;
@@ -34,8 +34,8 @@ namespace JalleLor
 			// The bottle moves consistently to the right
 			EnforceConstantHorizontalSpeed(InWater() ? HorizontalSpeedWater : HorizontalSpeedAir);
 
-			// Calculate and apply bouyancy force of the water
-			UpdateBouyancy();
+			// Calculate and apply buoyancy force of the water
+			UpdateBuoyancy();
 
 			// Force bottles down quicker while the player is touching/moving them down
 			if (Input.GetButton("Action"))
@@ -57,7 +57,7 @@ namespace JalleLor
 			return trans.position.y < WaterLine;
 		}
 
-		private void UpdateBouyancy()
+		private void UpdateBuoyancy()
 		{
 			if (InWater())
 			{
@@ -65,9 +65,9 @@ namespace JalleLor
 				float depth = WaterLine - trans.position.y;
 
 				// Apply a force upward that matches (and then some) the gravitational force of gravity downward
-				float forceMagnitude = -Physics.gravity.y + depth * BouyancyThrustScale;
+				float forceMagnitude = -Physics.gravity.y + depth * BuoyancyThrustScale;
 
-				// Add in the bouyant propulsive force
+				// Add in the buoyant propulsive force
 				body.AddForce(new Vector2(0f, forceMagnitude));
 
 				// Make the player stop falling unrealistically quick inside the water 

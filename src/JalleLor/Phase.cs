@@ -126,12 +126,12 @@ namespace JalleLor
             InitializeNextPhase();
         }
 
-        public void SpawnPhase(int xPoisition)
+        public void SpawnPhase(int xPosition)
         {
             Debug.Log("Spawning new phase");
 
             NextPhase = Instantiate(PhasePrefabs[NextPhaseIndex++ % PhasePrefabs.Length]).GetComponent<Phase>();
-            NextPhase.SpawnBackgrounds(xPoisition);
+            NextPhase.SpawnBackgrounds(xPosition);
         }
 
         /// <summary>
