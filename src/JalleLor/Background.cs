@@ -29,7 +29,6 @@ namespace JalleLor
 
         private void Update()
         {
-            var numFar = GetRequiredInstanceCount(Depth.Far);
             var numRenderDepth = GetRequiredInstanceCount(RenderDepth);
 
             // The instance count doubles as the speed factor. At velocity 2 and deltaTime 0.02, a

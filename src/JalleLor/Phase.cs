@@ -40,11 +40,11 @@ namespace JalleLor
                 {
                     // Later phases start 12 units before the given x so they overlap the end of
                     // the previous one. InitialX 100 gives 88.
-                    o.transform.position = new Vector3((int)InitialX - 12, pos.y, pos.z);
+                    o.transform.position = new Vector3(InitialX - 12, pos.y, pos.z);
                 }
                 else
                 {
-                    o.transform.position = new Vector3((int)InitialX, pos.y, pos.z);
+                    o.transform.position = new Vector3(InitialX, pos.y, pos.z);
                 }
                 // Parented beside the phase, not under it, so OnDestroy has to remove them
                 // explicitly.
@@ -158,9 +158,8 @@ namespace JalleLor
             CurrentPlayer.transform.parent = transform.parent;
             CurrentPlayer.transform.position = new Vector3(CurrentPlayer.transform.position.x, PlayerY);
 
-            GameObject CameraRef = Camera.main.gameObject;
             // Camera.main must carry a FollowGameObject.
-            CameraRef.GetComponent<FollowGameObject>().Target = CurrentPlayer;
+            Camera.main.GetComponent<FollowGameObject>().Target = CurrentPlayer;
 
             // Destroying the phase runs its OnDestroy, which removes its backgrounds and enemies.
             Destroy(CurrentPhase.gameObject);
@@ -198,8 +197,7 @@ namespace JalleLor
                 // throws.
                 var instances = CurrentPhase.BackgroundInstances.First().GetComponent<Background>().Instances;
 
-                PhaseEndPosition = CurrentPhase.BackgroundInstances.First().GetComponent<Background>()
-                    .Instances[instances.Count - 1].transform.position.x;
+                PhaseEndPosition = instances[instances.Count - 1].transform.position.x;
 
                 // Fires 5 units before the last instance of that layer: last at 120 triggers at
                 // 115. The NextPhase check stops repeat spawns while a change is pending.
